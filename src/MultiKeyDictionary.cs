@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+
+public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
+{
+    /// <summary>
+    /// Reading an unknown key adds and keeps an empty inner dictionary, so lookups grow the outer
+    /// table.
+    /// </summary>
+    public new Dictionary<T2, T3> this[T1 key]
+    {
+        get
+        {
+            if (!ContainsKey(key))
+            {
+                Add(key, new Dictionary<T2, T3>());
+            }
+
+            Dictionary<T2, T3> item;
+            TryGetValue(key, out item);
+            return item;
+        }
+    }
+
+    /// <summary>
+    /// Checks both levels without adding anything; false when either key is missing.
+    /// </summary>
+    public bool ContainsKey(T1 key1, T2 key2)
+    {
+        Dictionary<T2, T3> item;
+        TryGetValue(key1, out item);
+
+        if (item == null)
+        {
+            return false;
+        }
+
+        return item.ContainsKey(key2);
+    }
+}
