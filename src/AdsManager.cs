@@ -26,7 +26,7 @@ public class AdsManager : MonoBehaviour
         adsScript.RequestBanner();
         adsScript.HideBanner();
         adsScript.RequestInterstitial();
-       
+        adsScript.RequestRewardBasedVideo();
         Advertisement.Initialize("0000000", true);//initializing unityAds
 
     }//END OF AWAKE()

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace PistiClub
+{
+    public interface IPoolObject
+    {
+        GameObject Prefab { get; set; }
+    }
+}

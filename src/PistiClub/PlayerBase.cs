@@ -1,0 +1,7 @@
+namespace PistiClub
+{
+    public class PlayerBase
+    {
+        public int PlayerID { get; set; }
+    }
+}
