@@ -20,7 +20,7 @@ public class GameTests
     static GameRuleManager Table()
     {
         Session.Menu(Session.NewPrefs());
-        return Engine.objects.Single(o => o.name == "Table").GetComponent<GameRuleManager>();
+        return Session.Object("Table").GetComponent<GameRuleManager>();
     }
 
     static Card Card(CardShape shape, CardValue value)
@@ -53,8 +53,8 @@ public class GameTests
 
         Assert.Equal(0, events.OfType<PlayCardEvent>().Single().Player.PlayerID);
         Assert.Equal(1, events.OfType<TurnStartEvent>().Last().Player.PlayerID);
-        Assert.False(Engine.objects.Single(o => o.name == "P0Card0").activeSelf);
-        Assert.True(Engine.objects.Single(o => o.name == "P1Card0").GetComponent<BoxCollider>().enabled);
+        Assert.False(Session.Object("P0Card0").activeSelf);
+        Assert.True(Session.Object("P1Card0").GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]

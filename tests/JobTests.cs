@@ -26,7 +26,7 @@ public class JobTests
 
         Host.Do("press Consent " + answer);
         Assert.Equal(npa, Session.Pref(prefs, "NPA"));
-        Assert.NotNull(Engine.objects.SingleOrDefault(o => o.name == "Ads"));
+        Assert.NotNull(Session.Object("Ads"));
 
         string again = Session.Run(prefs, Germany, Session.Missing, "wait 1", "show");
         Assert.DoesNotContain("ConsentUI", again);
@@ -53,12 +53,14 @@ public class JobTests
         Assert.DoesNotContain("PersonalizedAdsButton", Session.Menu(Session.NewPrefs(), "show"));
 
         string prefs = Session.NewPrefs("consentCheck=1\nisEUCountry=1");
-        string shown = Session.Menu(prefs, "show", "press Settings personalizedAdsButtonFun", "show");
+        string shown = Session.Menu(prefs, "show");
         Assert.Contains("PersonalizedAdsButton", shown);
-        Assert.Contains("PersonalizedAdsMenu", shown.Substring(shown.IndexOf("PersonalizedAdsButton") + 30));
+        Assert.DoesNotContain("PersonalizedAdsMenu", shown);
+        Host.Do("press Settings personalizedAdsButtonFun");
+        Assert.True(Session.Object("PersonalizedAdsMenu").activeSelf);
         Host.Do("press Settings noPersonalizeAds");
         Assert.Equal(1, Session.Pref(prefs, "NPA"));
-        Assert.False(Engine.objects.Single(o => o.name == "PersonalizedAdsMenu").activeSelf);
+        Assert.False(Session.Object("PersonalizedAdsMenu").activeSelf);
     }
 
     [Fact]

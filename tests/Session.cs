@@ -57,6 +57,11 @@ static class Session
         return File(Guid.NewGuid() + ".txt", lines);
     }
 
+    public static GameObject Object(string name)
+    {
+        return Engine.objects.Single(o => o.name == name);
+    }
+
     public static int Pref(string prefs, string key)
     {
         PlayerPrefs.path = prefs;
