@@ -147,7 +147,7 @@ public class AdsManager : MonoBehaviour
     public void showNonSkipableVideoAdd(GameObject errorText, GameObject watchVideoButton, GameObject watchVideoGameObject)
     {
         
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             Advertisement.Show("rewardedVideo", new ShowOptions()
             {

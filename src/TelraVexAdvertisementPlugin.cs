@@ -27,6 +27,10 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
 
     private void Awake()
     {
+        //the lists are static: start them again for this instance's load
+        playStoreURL.Clear();
+        preLoadedImages.Clear();
+        TelraVexAdvertisementBanner.proceedingCheck = false;
         StartCoroutine(loadTextFromSite());
     }
 
@@ -103,7 +107,7 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
     //load request url from website first
     IEnumerator loadTextFromSite()
     {
-        WWW imagesData = new WWW(webSiteURL);
+        using WWW imagesData = new WWW(webSiteURL);
 
         yield return imagesData;
         // Empty text is treated as no connection, and another request is made after a short wait.
@@ -224,9 +228,6 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
                 Debug.Log("going with old method");
                 if (txtsFromSite != string.Empty)
                 {
-                    // One slot fewer than the entries parsed. For example, 5 pieces give 4 entries
-                    // and 3 slots.
-                    sortedSpriteImages = new Sprite[items.Length - 2];
                     arrayFillCheck = true;
 
                     for (int n = 0; n < items.Length - 1; n++)
@@ -248,6 +249,8 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
                         }
 
                     }
+                    // One slot for each entry kept.
+                    sortedSpriteImages = new Sprite[imageID.Count];
                 }
             }
 
@@ -266,7 +269,7 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
     //with all data, request images one by one
     IEnumerator loadImagesData(string image, int x)
     {
-        WWW wwwImage = new WWW(image);
+        using WWW wwwImage = new WWW(image);
         yield return wwwImage;
         Texture2D tex = wwwImage.texture;
         // A pivot of Vector2.zero puts the sprite's origin at its bottom-left corner.

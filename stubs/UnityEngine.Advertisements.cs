@@ -31,6 +31,11 @@ namespace UnityEngine.Advertisements
             return initialized;
         }
 
+        public static bool IsReady(string placementId)
+        {
+            return initialized;
+        }
+
         public static void Show()
         {
             Show("video", new ShowOptions());

@@ -283,7 +283,7 @@ namespace UnityEngine
     }
 
     // A real GET of an http:// or file:// URL in the background; text is "" when it fails.
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         readonly Task<byte[]> download;
@@ -319,6 +319,11 @@ namespace UnityEngine
         public Texture2D texture
         {
             get { return new Texture2D(download.Result); }
+        }
+
+        // The download holds no native resources here.
+        public void Dispose()
+        {
         }
     }
 

@@ -5,7 +5,7 @@ using Xunit;
 
 public class JobTests
 {
-    static readonly string Germany = Session.Url("de.json", "{\"status\":\"success\",\"countryCode\":\"DE\",\"query\":\"127.0.0.1\"}");
+    static readonly string Germany = Session.Url("de.json", "{\"status\":\"success\",\"query\":\"127.0.0.1\",\"countryCode\":\"DE\"}");
 
     static int Count(string text, string part)
     {
@@ -23,6 +23,7 @@ public class JobTests
         Assert.Contains("Message \"Country Code: DE\"", shown);
         Assert.Contains("Open URL: http://privacy-host.example/privacyPolicy.html", shown);
         Assert.Equal(1, Session.Pref(prefs, "isEUCountry"));
+        Assert.Equal(-1, Session.Pref(prefs, "consentCheck"));
 
         Host.Do("press Consent " + answer);
         Assert.Equal(npa, Session.Pref(prefs, "NPA"));
@@ -42,7 +43,8 @@ public class JobTests
         Assert.Equal(1, Session.Pref(prefs, "consentCheck"));
         Assert.Equal(-1, Session.Pref(prefs, "isEUCountry"));
 
-        string printed = Session.Run(Session.NewPrefs(""), Session.Missing, Session.Missing, "wait 1");
+        string failed = Session.Url("fail.json", "{\"status\":\"fail\",\"message\":\"reserved range\",\"query\":\"127.0.0.1\"}");
+        string printed = Session.Run(Session.NewPrefs(""), failed, Session.Missing, "wait 1");
         string beforeMenu = printed.Substring(0, printed.IndexOf("AdMob: banner request"));
         Assert.Equal(2, Count(beforeMenu, "noConnection"));
     }
@@ -127,19 +129,22 @@ public class JobTests
     }
 
     // Entries of the promotion list; the restricted one is this game's own.
-    static string List(int others, string image)
+    static string List(int others, string image, bool own)
     {
         return string.Concat(Enumerable.Range(1, others).Select(i => "ID:" + i + "|URL:store/" + i + "|LINK:" + image + "|IMAGE_ID:game" + i + ";\n"))
-            + "ID:0|URL:store/0|LINK:" + image + "|IMAGE_ID:pisti;\n";
+            + (own ? "ID:0|URL:store/0|LINK:" + image + "|IMAGE_ID:pisti;\n" : "");
     }
 
+    // Each start publishes its own list, whatever an earlier start left.
     [Theory]
-    [InlineData(9, 6)]
-    [InlineData(3, 3)]
-    public void PromotionPicksUpToSixOtherGamesInSlotOrder(int others, int picked)
+    [InlineData(9, 6, true)]
+    [InlineData(3, 3, true)]
+    [InlineData(3, 3, false)]
+    public void PromotionPicksUpToSixOtherGamesInSlotOrder(int others, int picked, bool own)
     {
         string image = Session.Url("image.png", "not a png");
-        Session.Run(Session.NewPrefs(), Session.Missing, Session.Url("list.txt", List(others, image)), "wait 1");
+        string printed = Session.Run(Session.NewPrefs(), Session.Missing, Session.Url("list.txt", List(others, image, own)), "wait 1");
+        Assert.DoesNotContain("Exception", printed);
         Assert.Equal(picked, TelraVexAdvertisementPlugin.playStoreURL.Count);
         Assert.DoesNotContain("store/0", TelraVexAdvertisementPlugin.playStoreURL);
         Assert.Equal(picked, TelraVexAdvertisementPlugin.playStoreURL.Distinct().Count());

@@ -27,9 +27,6 @@ static class Session
 
     public static string Run(string prefs, string countryUrl, string promotionUrl, params string[] commands)
     {
-        TelraVexAdvertisementPlugin.playStoreURL.Clear();
-        TelraVexAdvertisementPlugin.preLoadedImages.Clear();
-        TelraVexAdvertisementBanner.proceedingCheck = false;
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);

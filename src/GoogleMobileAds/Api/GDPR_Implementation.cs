@@ -80,12 +80,12 @@ public class GDPR_Implementation : MonoBehaviour
     {
 
 
-        WWW imagesData = new WWW(webSiteURL); //passing the query as WWW Type, this class will return data to us    
+        using WWW imagesData = new WWW(webSiteURL); //passing the query as WWW Type, this class will return data to us    
 
         yield return imagesData;//imagesData has returend the output of the service which is in json format
         
 
-            if (imagesData.text != String.Empty)
+            if (imagesData.text.Contains("\"countryCode\":"))
         {
 
             string currentText = imagesData.text;//this data is recived in json format
@@ -100,11 +100,11 @@ public class GDPR_Implementation : MonoBehaviour
             {
               
                 //all these to get the value of country code like "countryCode":"US"
-                for (int i = 0; i < items.Length - 1; i++)
+                for (int i = 0; i < items.Length; i++)
                 {
                     if (items[i].Contains("\"countryCode\":"))
                     {
-                        countryName = getRequiredDataString(items[i], "\"countryCode\":");
+                        countryName = getRequiredDataString(items[i], "\"countryCode\":").TrimEnd('}');//the last field ends the json
                         countryName = countryName.Remove(0, 1);//removing the first character of the string
                         countryName = countryName.Remove(countryName.Length - 1);//removing last position value
                         message.text = "Country Code: " + countryName;
@@ -114,10 +114,9 @@ public class GDPR_Implementation : MonoBehaviour
                             loadingUI.SetActive(false);
                             consentUI.SetActive(true);//show consent page
 
-                            consentCheck = 1;//save 1 to not to check every time
+                            consentCheck = 1;//saved once the user answers, to not to check every time
                             isEUCountry = 1;//set to 1 as is found eurocounty
                             PlayerPrefs.SetInt(isEUCountryKey, isEUCountry);//save to key
-                            PlayerPrefs.SetInt(consentCheckKey, consentCheck);//save to key
                             Debug.Log(countryName);
                         }
                         else
@@ -197,6 +196,7 @@ public class GDPR_Implementation : MonoBehaviour
         //set NPA to 0, and save on playerpref and load menu scene
         NPA = 0;
         PlayerPrefs.SetInt(NPAKey, NPA);
+        PlayerPrefs.SetInt(consentCheckKey, consentCheck);//save to key
         SceneManager.LoadScene(1);
 
     }//END OF YESPERSONALIZED()
@@ -207,6 +207,7 @@ public class GDPR_Implementation : MonoBehaviour
         //set NPA to 1, and save on playerpref and load menu scene
         NPA = 1;
         PlayerPrefs.SetInt(NPAKey, NPA);
+        PlayerPrefs.SetInt(consentCheckKey, consentCheck);//save to key
         SceneManager.LoadScene(1);
     }//END OF NOPERSONALIZED()
 
