@@ -27,7 +27,7 @@ public class AdsManager : MonoBehaviour
         adsScript.HideBanner();
         adsScript.RequestInterstitial();
         adsScript.RequestRewardBasedVideo();
-        Advertisement.Initialize("0000000", true);//initializing unityAds
+        Advertisement.Initialize(ProductInfo.unityAdsId, true);//initializing unityAds
 
     }//END OF AWAKE()
 

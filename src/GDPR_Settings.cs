@@ -14,7 +14,7 @@ public class GDPR_Settings : MonoBehaviour
 
     public GameObject personalizedAdsButton;
     public GameObject personalizedAdsMenu;
-    public string privacyPolicyUrl = "http://privacy-host.example/privacyPolicy.html";
+    public string privacyPolicyUrl = ProductInfo.privacyPolicyUrl;
 
 
     void Awake()

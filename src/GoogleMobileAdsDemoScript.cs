@@ -16,7 +16,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     public void Start()
     {
         //admob initializing,which is necessary to do always
-        MobileAds.Initialize("ca-app-pub-0000000000000000~0000000000");
+        MobileAds.Initialize(ProductInfo.admobAppId);
     }//END OF START()
 
     public void Update()
@@ -35,7 +35,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     //request and load banner ad
     public void RequestBanner()
     {
-        string adUnitId = "ca-app-pub-0000000000000000/1111111111";
+        string adUnitId = ProductInfo.bannerID;
 
         // Clean up banner ad before creating a new one.
         if (bannerView != null)
@@ -69,7 +69,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     public void RequestInterstitial()
     {
 
-        string adUnitId = "ca-app-pub-0000000000000000/2222222222";
+        string adUnitId = ProductInfo.interstitialID;
 
         // Clean up interstitial ad before creating a new one.
         if (interstitial != null)
@@ -112,7 +112,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     //Request and load RewardedBased Video ad
     public void RequestRewardBasedVideo()
     {
-        string adUnitId = string.Empty;//game have not inted to show video s
+        string adUnitId = ProductInfo.rewardedVideoID;//game have not inted to show video s
         // Get singleton reward based video ad reference.
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
 

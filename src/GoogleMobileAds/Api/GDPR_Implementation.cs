@@ -36,7 +36,7 @@ public class GDPR_Implementation : MonoBehaviour
 
     public Text message;
 
-    public string privacyPolicyUrl = "http://privacy-host.example/privacyPolicy.html";
+    public string privacyPolicyUrl = ProductInfo.privacyPolicyUrl;
     string countryName=string.Empty;
     string[] countriesList = new string[] {"BE", "EL", "LT", "PT", "BG", "ES", "LU", "RO", "CZ","FR","HU","SI","DK","HR","MT","SK","DE","IT","NL","FI","EE","CY","AT","SE","IE","LV","PL","UK","CH","NO","IS","LI","GB","GR"};
 
