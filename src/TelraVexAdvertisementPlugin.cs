@@ -107,13 +107,13 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
     //load request url from website first
     IEnumerator loadTextFromSite()
     {
-        using WWW imagesData = new WWW(webSiteURL);
+        using WWW textData = new WWW(webSiteURL);
 
-        yield return imagesData;
+        yield return textData;
         // Empty text is treated as no connection, and another request is made after a short wait.
-        if (imagesData.text != string.Empty)
+        if (textData.text != string.Empty)
         {
-            string txtsFromSite = imagesData.text;
+            string txtsFromSite = textData.text;
 
 
             // The loops stop at Length - 1, so the last piece after the final ';' is never parsed.
@@ -287,11 +287,11 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
         StartCoroutine(loadTextFromSite());
     }
 
-    string getRequiredDataString(string data, string index)
+    string getRequiredDataString(string data, string key)
     {
         // Returns the text after the first match of the key, up to the next '|' or the end. "ID:"
         // also occurs inside "IMAGE_ID:", so the order of the fields decides which one matches.
-        string requiredData = data.Substring(data.IndexOf(index) + index.Length);
+        string requiredData = data.Substring(data.IndexOf(key) + key.Length);
         if (requiredData.Contains("|"))
         {
             requiredData = requiredData.Remove(requiredData.IndexOf("|"));

@@ -80,15 +80,15 @@ public class GDPR_Implementation : MonoBehaviour
     {
 
 
-        using WWW imagesData = new WWW(webSiteURL); //passing the query as WWW Type, this class will return data to us    
+        using WWW countryData = new WWW(webSiteURL); //passing the query as WWW Type, this class will return data to us    
 
-        yield return imagesData;//imagesData has returend the output of the service which is in json format
+        yield return countryData;//countryData has returend the output of the service which is in json format
         
 
-            if (imagesData.text.Contains("\"countryCode\":"))
+            if (countryData.text.Contains("\"countryCode\":"))
         {
 
-            string currentText = imagesData.text;//this data is recived in json format
+            string currentText = countryData.text;//this data is recived in json format
 
 
             items = currentText.Split(','); //spliting the current text by comma ','
@@ -160,10 +160,10 @@ public class GDPR_Implementation : MonoBehaviour
         StartCoroutine(fetchUserCountry());
     }//END OF WAITFORSOMETIME()
 
-    //returning the value that follows the index in data
-    private string getRequiredDataString(string data, string index)
+    //returning the value that follows the key in data
+    private string getRequiredDataString(string data, string key)
     {
-        string datas = data.Substring(data.IndexOf(index) + index.Length);
+        string datas = data.Substring(data.IndexOf(key) + key.Length);
         if (datas.Contains(":"))
         {
             datas = datas.Remove(datas.IndexOf(":"));
