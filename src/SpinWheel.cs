@@ -11,7 +11,7 @@ public class SpinWheel : MonoBehaviour
     double DailytimeDiference;
 
     //the wait between two notifications in milisecond
-    public float msToWait = 8.64e+06f;
+    public float msToWait = 8640000f;
 
     void Awake()
     {

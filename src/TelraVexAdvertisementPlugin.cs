@@ -23,7 +23,6 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
     private string[] items;
     public static List<Sprite> preLoadedImages = new List<Sprite>();
     private Sprite[] sortedSpriteImages;
-    private Sprite tempSprite;
 
     private void Awake()
     {
@@ -95,7 +94,7 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
                 {
                     // Each sprite is named with its request index, so the name is matched to slot
                     // i.
-                    if (preLoadedImages[j].name.ToString() == i.ToString())
+                    if (preLoadedImages[j].name == i.ToString())
                     {
                         sortedSpriteImages[i] = preLoadedImages[j];
                     }
@@ -273,9 +272,9 @@ public class TelraVexAdvertisementPlugin : MonoBehaviour
         yield return wwwImage;
         Texture2D tex = wwwImage.texture;
         // A pivot of Vector2.zero puts the sprite's origin at its bottom-left corner.
-        tempSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
-        tempSprite.name = x.ToString();
-        preLoadedImages.Add(tempSprite);
+        Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+        sprite.name = x.ToString();
+        preLoadedImages.Add(sprite);
     }
 
     //wait for some time, if connection fails, try again and again

@@ -42,7 +42,7 @@ public class TraverseScreenScript : MonoBehaviour
     void Init()
     {
         // Defaults to 1, so sound is on at first launch.
-        isMusic = PlayerPrefs.GetInt("SOUND", 1) == 1 ? true : false;
+        isMusic = PlayerPrefs.GetInt("SOUND", 1) == 1;
         // Music always starts and is only muted, so turning sound back on resumes it without
         // restarting.
         musicAudioSource.Play();
