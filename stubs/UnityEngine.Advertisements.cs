@@ -26,12 +26,7 @@ namespace UnityEngine.Advertisements
             initialized = true;
         }
 
-        public static bool IsReady()
-        {
-            return initialized;
-        }
-
-        public static bool IsReady(string placementId)
+        public static bool IsReady(string placementId = null)
         {
             return initialized;
         }
